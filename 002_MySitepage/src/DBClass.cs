@@ -354,6 +354,7 @@ namespace MySite.page
 
                 string exMes = ex.ToString();
                 DBConn.Close();
+                throw;
             }
             return DStemp;
         }
@@ -363,8 +364,7 @@ namespace MySite.page
         /// </summary>
         public object execute_SQLrv(string SQLstring, OleDbConnection DBConn)
         {
-            // If the query throws, the caller receives this placeholder object rather than null;
-            // with no rows ExecuteScalar itself gives null.
+            // A query that throws is thrown on to the caller; with no rows ExecuteScalar gives null.
             object MyObject = new object();
 
             try
@@ -379,6 +379,7 @@ namespace MySite.page
             catch
             {
                 DBConn.Close();
+                throw;
             }
             return MyObject;
         }
@@ -393,32 +394,36 @@ namespace MySite.page
             DBCmd.Connection = DBConn;
             DBConn.Open();
 
-            // No try/finally here: if the reader or conversion setup throws, the connection stays
-            // open.
-            OleDbDataReader cnn = DBCmd.ExecuteReader();
-            bool HavData = false;
-            while (cnn.Read())
+            try
             {
-                HavData = true;
-                try
+                OleDbDataReader cnn = DBCmd.ExecuteReader();
+                bool HavData = false;
+                while (cnn.Read())
                 {
-                    MID = Convert.ToInt32(cnn[0].ToString());
+                    HavData = true;
+                    try
+                    {
+                        MID = Convert.ToInt32(cnn[0].ToString());
+                    }
+                    catch
+                    {
+                        // A value that is not numeric, e.g. DBNull, falls back to 1, the same value as
+                        // an empty result.
+                        MID = 1;
+                    }
                 }
-                catch
+                if (HavData == false)
                 {
-                    // A value that is not numeric, e.g. DBNull, falls back to 1, the same value as
-                    // an empty result.
                     MID = 1;
                 }
             }
-            if (HavData == false)
+            finally
             {
-                MID = 1;
+                // DBCmd is disposed here, yet this instance's later calls still reuse the same command
+                // object.
+                DBCmd.Dispose();
+                DBConn.Close();
             }
-            // DBCmd is disposed here, yet this instance's later calls still reuse the same command
-            // object.
-            DBCmd.Dispose();
-            DBConn.Close();
 
             return MID;
         }
