@@ -1,8 +1,10 @@
 extern alias site;
 using System;
 using System.Collections.Specialized;
+using System.Data;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
@@ -57,8 +59,9 @@ public class ContactPageTests
             page = post();
             Assert.Contains("alert('提交成功，感谢你的光临！');", page);
             Assert.DoesNotContain(name, page);
-            var row = db.GetDataSet("SELECT UserName,Phone,Email,QQ,Opinions FROM [User] WHERE UserName = '" + name + "'", conn()).Tables[0].Rows;
-            Assert.Equal(new object[] { name, "13800000000", "visitor@example.com", "10001", "很好" }, row[0].ItemArray);
+            var rows = db.GetDataSet("SELECT UserName,Phone,Email,QQ,Opinions FROM [User]", conn()).Tables[0].Rows;
+            var row = rows.Cast<DataRow>().Single(r => (string)r[0] == name);
+            Assert.Equal(new object[] { name, "13800000000", "visitor@example.com", "10001", "很好" }, row.ItemArray);
 
             Assert.True(db.execute_SQL("ALTER TABLE [User] RENAME TO UserHeld", conn()));
             page = post();
@@ -68,7 +71,8 @@ public class ContactPageTests
         finally
         {
             db.execute_SQL("ALTER TABLE UserHeld RENAME TO [User]", conn());
-            db.execute_SQL("DELETE FROM [User] WHERE UserName = '" + name + "'", conn());
+            db.DBCmd.Parameters.AddWithValue("@UserName", name);
+            db.execute_SQL("DELETE FROM [User] WHERE UserName = ?", conn());
             Process.Start("kill", "-TERM " + serve.Id).WaitForExit();
             serve.WaitForExit(30000);
             if (!hadDatabase)
