@@ -20,9 +20,9 @@ public class ContactPageTests
     public void VisitorsMessageIsSavedOrKeptForARetry()
     {
         string root = AppDomain.CurrentDomain.BaseDirectory;
-        while (!Directory.Exists(Path.Combine(root, "002_MySitepage")))
+        while (!Directory.Exists(Path.Combine(root, "MySite")))
             root = Path.GetDirectoryName(root);
-        string site = Path.Combine(root, "002_MySitepage");
+        string site = Path.Combine(root, "MySite");
         string mdb = Path.Combine(site, "App_Data", "Telvevan.mdb");
         bool hadDatabase = File.Exists(mdb);
 
@@ -30,7 +30,7 @@ public class ContactPageTests
         listener.Start();
         int port = ((IPEndPoint)listener.LocalEndpoint).Port;
         listener.Stop();
-        string url = "http://127.0.0.1:" + port + "/src/contact.aspx";
+        string url = "http://127.0.0.1:" + port + "/page/contact.aspx";
         var serve = Process.Start(new ProcessStartInfo("bash", Path.Combine(site, "serve.sh") + " " + port) { UseShellExecute = false });
 
         var db = new DBClass();

@@ -1,5 +1,5 @@
 #!/bin/bash
-# Serves the built site (dotnet build 002_MySitepage) on 127.0.0.1:PORT until stopped:
+# Serves the built site (dotnet build MySite) on 127.0.0.1:PORT until stopped:
 # nginx in front, fastcgi-mono-server4 running ASP.NET behind it.
 set -e
 port=${1:?usage: serve.sh PORT}
