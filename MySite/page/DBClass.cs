@@ -135,12 +135,12 @@ namespace MySite.page
         /// <returns>失败语句的标号列表，或"true"/"false"</returns>
         public ArrayList ExcuteSQL(ArrayList strInfo, bool ErrorExist, OleDbConnection DBConn)
         {
-            ArrayList Succska = new ArrayList();//返回未成功执行语句的标号
+            ArrayList resultList = new ArrayList();//返回未成功执行语句的标号
 
             DBConn.Open();
             string Loca = "";
             int errorNum = 0;
-            Succska.Clear();
+            resultList.Clear();
             OleDbTransaction oleTra = DBConn.BeginTransaction();
             DBCmd.Transaction = oleTra;
             try
@@ -162,7 +162,7 @@ namespace MySite.page
                         if (ErrorExist == true)
                         {
                             errorNum++;
-                            Succska.Add(i.ToString());
+                            resultList.Add(i.ToString());
                         }
                     }
                 }
@@ -172,7 +172,7 @@ namespace MySite.page
                     oleTra.Rollback();
                 else
                 {
-                    Succska.Add("true");
+                    resultList.Add("true");
                     oleTra.Commit();
 
                 }
@@ -185,13 +185,13 @@ namespace MySite.page
                 oleTra.Rollback();
                 // "false" means the commit, the rollback or the loop setup threw, not any one
                 // statement; indices added before that stay in front of it.
-                Succska.Add("false");
+                resultList.Add("false");
             }
             finally
             {
                 DBConn.Close();
             }
-            return Succska;
+            return resultList;
         }
 
 
@@ -227,22 +227,22 @@ namespace MySite.page
         ///  执行查询，返回最大ID值加一，
         /// </summary>
         /// <returns>成功返回“值”加一，读取失败返回1</returns>
-        private int ReturnMaxID(string AValue, OleDbConnection DBConn)
+        private int ReturnMaxID(string Sql, OleDbConnection DBConn)
         {
             try
             {
                 DBConn.Open();
-                DBCmd.CommandText = AValue;
+                DBCmd.CommandText = Sql;
                 DBCmd.Connection = DBConn;
-                OleDbDataReader cnn = DBCmd.ExecuteReader();
+                OleDbDataReader reader = DBCmd.ExecuteReader();
                 int MID = 0;
                 try
                 {
                     // Only the last row's MaxID is kept. A null or non-numeric value falls back to
                     // 0, so the result is 1; e.g. a MaxID of 41 gives 42.
-                    while (cnn.Read())
+                    while (reader.Read())
                     {
-                        MID = Convert.ToInt32(cnn["MaxID"].ToString());
+                        MID = Convert.ToInt32(reader["MaxID"].ToString());
                     }
                 }
                 catch
@@ -303,28 +303,28 @@ namespace MySite.page
         /// <summary>
         /// 	执行查询，返回第一行第一列。
         /// </summary>
-        public string ReturnString(string AValue, OleDbConnection DBConn)
+        public string ReturnString(string Sql, OleDbConnection DBConn)
         {
             try
             {
                 DBConn.Open();
-                DBCmd.CommandText = AValue;
+                DBCmd.CommandText = Sql;
                 DBCmd.Connection = DBConn;
-                string a = "";
-                OleDbDataReader cnn = DBCmd.ExecuteReader();
+                string result = "";
+                OleDbDataReader reader = DBCmd.ExecuteReader();
                 try
                 {
                     // Only column 0 of the last row is kept; with no rows the result is "".
-                    while (cnn.Read())
+                    while (reader.Read())
                     {
-                        a = cnn[0].ToString();
+                        result = reader[0].ToString();
                     }
                 }
                 catch
                 {
-                    a = "";
+                    result = "";
                 }
-                return a;
+                return result;
             }
             finally
             {
@@ -396,14 +396,14 @@ namespace MySite.page
 
             try
             {
-                OleDbDataReader cnn = DBCmd.ExecuteReader();
+                OleDbDataReader reader = DBCmd.ExecuteReader();
                 bool HavData = false;
-                while (cnn.Read())
+                while (reader.Read())
                 {
                     HavData = true;
                     try
                     {
-                        MID = Convert.ToInt32(cnn[0].ToString());
+                        MID = Convert.ToInt32(reader[0].ToString());
                     }
                     catch
                     {
