@@ -263,8 +263,7 @@ namespace MySite.page
 
         public string connstring1(string inputstr)
         {
-            string str = inputstr;
-            return str;
+            return inputstr;
 
         }
         /// <summary>
@@ -287,7 +286,6 @@ namespace MySite.page
         /// </summary>
         public DataView GetOleDbDataView(string Sql, OleDbConnection DBConn)
         {
-            DataView dv;
             DataSet ds = new DataSet();
 
             OleDbDataAdapter adapter;
@@ -297,8 +295,7 @@ namespace MySite.page
 
             adapter.Fill(ds, "test");
 
-            dv = new DataView(ds.Tables["test"]);
-            return dv;
+            return new DataView(ds.Tables["test"]);
         }
         /// <summary>
         /// 	执行查询，返回第一行第一列。
